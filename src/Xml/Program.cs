@@ -24,7 +24,7 @@ namespace ndXml
                     XmlRootAttribute rootAttr = new XmlRootAttribute();
                     rootAttr.ElementName = "nerdDoroData";
                     rootAttr.IsNullable = true;
-                    ndData = ndWebClient.OpenRead("http://10.9.8.150/xml");
+                    ndData = ndWebClient.OpenRead(System.Configuration.ConfigurationManager.AppSettings["nerdDoroUrl"]);
                     ndxRdr = XmlReader.Create(new StreamReader(ndData));
 
 
