@@ -13,6 +13,7 @@ namespace ndXml
         public static WebClient ndWebClient = new System.Net.WebClient();
         public static Stream ndData;
         public static XmlReader ndxRdr;
+        public static XmlSerializer xmlser;
         static void Main(string[] args)
         {
             nerdDoro nd = new nerdDoro();
@@ -29,7 +30,7 @@ namespace ndXml
 
 
 
-                    XmlSerializer xmlser =
+                    xmlser ??=
                     new XmlSerializer(typeof(nerdDoroData), rootAttr);
                     nerdDoroData ndDeserialized =
                     (nerdDoroData)xmlser.Deserialize(ndxRdr);
